@@ -91,6 +91,7 @@ namespace Example
             var keeper = round.keeper.gameObject.AddComponent<goalkeepit>();
             keeper.capsuleCollider = round.keeper.GetComponent<CapsuleCollider>();
             GameObject center = Make("goal_center", new Vector3(0, 0, 60), round.goal);
+            // The kicker has no collider, so he runs without gravity, and through the ball after his kick.
             GameObject kicker = Make("kicker", new Vector3(0, 0, 24));
             Rigidbody body = Body(kicker, 60, 1);
             body.useGravity = false;

@@ -23,6 +23,7 @@ namespace Example
                 Run(line);
         }
 
+        /// <summary>Loads "main" and runs its first frame, so that the menu is up before any command.</summary>
         public static void Start()
         {
             screen = null;
