@@ -109,7 +109,10 @@ namespace Example
             }
         }
 
-        /// <summary>Prints the level, timeScale, and each active object with its position, velocity and text.</summary>
+        /// <summary>
+        /// Prints the level, timeScale, each active object with its position, velocity, text, camera, particles and
+        /// size, then each rectangle that OnGUI drew in the last frame with its text.
+        /// </summary>
         public static void Show()
         {
             Console.WriteLine("level " + Application.loadedLevelName + ", timeScale " + Time.timeScale.ToString("0.##", CultureInfo.InvariantCulture));
@@ -117,8 +120,14 @@ namespace Example
             {
                 Rigidbody body = o.GetComponent<Rigidbody>();
                 Text text = o.GetComponent<Text>();
-                Console.WriteLine("  " + o.name + " " + o.transform.position + (body != null ? " velocity " + body.velocity : "") + (text != null ? " text \"" + text.text + "\"" : ""));
+                Camera camera = o.GetComponent<Camera>();
+                ParticleSystem particles = o.GetComponent<ParticleSystem>();
+                Console.WriteLine("  " + o.name + " " + o.transform.position + (body != null ? " velocity " + body.velocity : "") + (text != null ? " text \"" + text.text + "\"" : "")
+                    + (camera != null ? (camera.enabled ? " camera on" : " camera off") : "") + (particles != null && particles.isPlaying ? " playing" : "")
+                    + (o.transform is RectTransform rect ? string.Format(CultureInfo.InvariantCulture, " size ({0:F2}, {1:F2})", rect.sizeDelta.x, rect.sizeDelta.y) : ""));
             }
+            foreach ((Rect rect, string text) in Engine.Drawn)
+                Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  overlay ({0:F2}, {1:F2}, {2:F2}, {3:F2})", rect.x, rect.y, rect.width, rect.height) + (text != null ? " \"" + string.Join(" ", text.Split('\n', StringSplitOptions.RemoveEmptyEntries)) + "\"" : ""));
         }
     }
 }
