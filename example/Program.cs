@@ -105,8 +105,14 @@ namespace Example
             if (text != null && text != screen)
             {
                 screen = text;
-                Console.WriteLine("screen: " + string.Join(" ", text.Split('\n', StringSplitOptions.RemoveEmptyEntries)));
+                Console.WriteLine("screen: " + OneLine(text));
             }
+        }
+
+        /// <summary>The overlay's text on one line: its line breaks become spaces.</summary>
+        private static string OneLine(string text)
+        {
+            return string.Join(" ", text.Split('\n', StringSplitOptions.RemoveEmptyEntries));
         }
 
         /// <summary>
@@ -127,7 +133,7 @@ namespace Example
                     + (o.transform is RectTransform rect ? string.Format(CultureInfo.InvariantCulture, " size ({0:F2}, {1:F2})", rect.sizeDelta.x, rect.sizeDelta.y) : ""));
             }
             foreach ((Rect rect, string text) in Engine.Drawn)
-                Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  overlay ({0:F2}, {1:F2}, {2:F2}, {3:F2})", rect.x, rect.y, rect.width, rect.height) + (text != null ? " \"" + string.Join(" ", text.Split('\n', StringSplitOptions.RemoveEmptyEntries)) + "\"" : ""));
+                Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  overlay ({0:F2}, {1:F2}, {2:F2}, {3:F2})", rect.x, rect.y, rect.width, rect.height) + (text != null ? " \"" + OneLine(text) + "\"" : ""));
         }
     }
 }
