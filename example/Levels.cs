@@ -81,9 +81,10 @@ namespace Example
         }
 
         /// <summary>
-        /// The keeping round: the kicker runs on toward the goal from 36 m out and shoots from his kick point, 26
-        /// to 35 m out, soon enough for his 7 s fallback to come before the round's 10 s timeout; the ball waits
-        /// for him 23 m out. No boards stop a wide shot.
+        /// The keeping round: the kicker runs on toward the goal from 28 m out and shoots from his kick point, 26
+        /// to 35 m out (at once when it is behind him), before the ball that waits for him 23 m out has lain still
+        /// for 2 s, which would end the round, and soon enough for his 7 s fallback to come before the round's 10 s
+        /// timeout. No boards stop a wide shot.
         /// </summary>
         private static void Goalkeepit()
         {
@@ -92,7 +93,7 @@ namespace Example
             keeper.capsuleCollider = round.keeper.GetComponent<CapsuleCollider>();
             GameObject center = Make("goal_center", new Vector3(0, 0, 60), round.goal);
             // The kicker has no collider, so he runs without gravity, and through the ball after his kick.
-            GameObject kicker = Make("kicker", new Vector3(0, 0, 24));
+            GameObject kicker = Make("kicker", new Vector3(0, 0, 32));
             Rigidbody body = Body(kicker, 60, 1);
             body.useGravity = false;
             kicker.AddComponent<ConstantForce>().relativeForce = new Vector3(0, 0, 360);

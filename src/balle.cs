@@ -44,14 +44,14 @@ public class balle : MonoBehaviour
             {
                 // lastTimeSinceNoVelocity is stored as whole seconds, so this difference is
                 // compared in seconds after rounding down.
-                if (lastTimeSinceNoVelocity - Time.timeSinceLevelLoad > 2f)
+                if (Time.timeSinceLevelLoad - lastTimeSinceNoVelocity > 2f)
                     gameHolder.BroadcastMessage("onFinish", 1);
             }
             else
             {
-                // Records when the ball first stopped; isIdle is never set true here, so it only
-                // changes through the serialized field.
+                // Records when the ball first stopped.
                 lastTimeSinceNoVelocity = (int)Time.timeSinceLevelLoad;
+                isIdle = true;
             }
         }
         else if (isIdle)
@@ -147,8 +147,9 @@ public class balle : MonoBehaviour
             }
             else if (Runtime_RuntimeServices.EqualityOperator(tag, "goal_inside"))
             {
-                // Outside a replay, clears ignoreNext on replay before the goal is reported.
-                if (!replay.isReplaying)
+                // Outside a replay, a goal of a shooting round clears ignoreNext on replay before
+                // the goal is reported, so that Game's reload replays it.
+                if (!replay.isReplaying && Runtime_RuntimeServices.EqualityOperator(Game.steps[Game.currentStep], 0))
                     replay.ignoreNext = false;
                 // Missing goal particle systems must not stop the goal from being reported.
                 try

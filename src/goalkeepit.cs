@@ -37,6 +37,7 @@ public class goalkeepit : MonoBehaviour
     public goalkeepit()
     {
         state = STATE_RESTING;
+        mTouches = (Runtime_Array) new object[0];
     }
 
     public virtual void Start()

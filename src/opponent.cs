@@ -17,7 +17,7 @@ public class opponent : MonoBehaviour
     public virtual void onTarget(Transform newTarget)
     {
         target = newTarget;
-        this.GetComponent<Transform>().rotation = new Quaternion(this.GetComponent<Transform>().rotation.x, 180, this.GetComponent<Transform>().rotation.z, this.GetComponent<Transform>().rotation.w);
+        this.GetComponent<Transform>().rotation = Quaternion.Euler(this.GetComponent<Transform>().eulerAngles.x, 180, this.GetComponent<Transform>().eulerAngles.z);
     }
 
     public virtual void onGame(Transform newGame)

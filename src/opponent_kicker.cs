@@ -8,6 +8,7 @@ public class opponent_kicker : MonoBehaviour
     public GameObject game;
     public GameObject goal_center;
     private bool kicked;
+    private bool stopped;
     private float kickZ;
     private float xDelta;
     public virtual void Start()
@@ -26,11 +27,14 @@ public class opponent_kicker : MonoBehaviour
     public virtual void Update()
     {
         // A ball moving back toward -z faster than 1 means the shot has been stopped, and the
-        // round ends 4 s later.
-        if (rbOf(ball).velocity.z < -1)
+        // round ends 4 s later, once.
+        if (!stopped && rbOf(ball).velocity.z < -1)
+        {
+            stopped = true;
             StartCoroutine(delay((Boo.Lang.ICallable)new CompilerGenerated.ActionCallable(() => {
                 game.BroadcastMessage("onFinish", 4);
             }),4));
+        }
         if (Time.timeScale != 1)
         {
             // Eases slow motion back to real time. The time step is scaled, so recovery starts

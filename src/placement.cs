@@ -26,7 +26,8 @@ public class placement : MonoBehaviour
                 minp = 3;
                 maxp = 6;
             }
-            for (var i = 0; i < UnityEngine.Random.Range(minp, maxp); i++)
+            var count = UnityEngine.Random.Range(minp, maxp);
+            for (var i = 0; i < count; i++)
             {
                 // The x offset snaps to the 1.35-unit lanes the player steps between, in lanes
                 // -3..2. The z offset puts the opponent 15..39 units ahead.

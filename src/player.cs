@@ -25,6 +25,7 @@ public class player : MonoBehaviour
     public player()
     {
         curveMax = 1f;
+        mTouches = new UnityScript.Lang.Array();
     }
 
     public virtual void onFireWow()
@@ -121,8 +122,9 @@ public class player : MonoBehaviour
                 var direction = goal.position - this.GetComponent<Transform>().position;
                 direction.y = 0;
                 direction.Normalize();
-                // Lift scales with swipe length and with curve strength.
-                direction.y = Mathf.Sin(50 * (1 + Mathf.Abs(curveEffect) * 5) * yChange * Mathf.Deg2Rad);
+                // Lift scales with swipe length and with curve strength; yChange is negative for the
+                // upward swipe of a shot.
+                direction.y = Mathf.Sin(50 * (1 + Mathf.Abs(curveEffect) * 5) * -yChange * Mathf.Deg2Rad);
                 var sideAngle = aim * (1 + Mathf.Abs(curveEffect)) / 2;
                 // A fire shot is flatter, straighter and 1.5 times stronger.
                 if (fireWow)

@@ -27,18 +27,24 @@ public class KeepingTests
         Assert.InRange(Time.timeScale, 0.11f, 0.9f);
         Program.Swipe(0.1f, new Vector2(0.8f, 0.8f), new Vector2(0.2f, 0.2f));
         Play.Until(() => Play.Printed.Contains("onfiniiiiiish"), 6);
-        Assert.Contains("onfiniiiiiish 4", Play.Printed);
+        Program.Wait(0.5f);
+        Assert.Single(Play.Printed.Split('\n'), l => l == "onfiniiiiiish 4");
         Assert.True(Play.Find("goalkeeper").transform.position.x > 1.7f);
         Assert.Equal(0, Game.scoreCpu);
     }
 
     [Fact]
-    public void AnUnstoppedShotScoresForTheCpuAndAWideOneEndsAfterSevenSeconds()
+    public void AnUnstoppedShotScoresForTheCpuIsNotReplayedAndAWideOneEndsAfterSevenSeconds()
     {
         Start(2);
+        replay.replayEnabled = true;
         Play.Until(() => Play.Printed.Contains("onfiniiiiiish"), 15);
         Assert.Contains("onfiniiiiiish 0", Play.Printed);
         Assert.Equal(1, Game.scoreCpu);
+        Play.Until(() => Application.loadedLevelName == "football", 5);
+        Program.Step();
+        Assert.Equal("football", Application.loadedLevelName);
+        Assert.False(replay.isReplaying);
         Start(9);
         Play.Until(() => Play.Printed.Contains("onfiniiiiiish"), 15);
         Assert.Contains("onfiniiiiiish 5", Play.Printed);

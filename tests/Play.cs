@@ -59,9 +59,9 @@ internal static class Play
             Program.Step();
     }
 
-    /// <summary>An upward swipe in 0.3 s from the bottom middle, ending at x (a screen fraction).</summary>
+    /// <summary>An upward swipe in 0.3 s from the bottom middle, ending at x (a screen fraction), for a low shot.</summary>
     public static void Shoot(float x)
     {
-        Program.Swipe(0.3f, new Vector2(0.5f, 0.2f), new Vector2(x, 0.5f));
+        Program.Swipe(0.3f, new Vector2(0.5f, 0.2f), new Vector2(x, 0.4f));
     }
 }

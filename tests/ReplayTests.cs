@@ -25,7 +25,7 @@ public class ReplayTests
     {
         Play.Start("football", replays: 1);
         Play.Calm();
-        Play.Shoot(0.62f);
+        Play.Shoot(0.58f);
         Play.Until(() => Play.Printed.Contains("load : football"), 8);
         Program.Step();
         Assert.Equal(1, Game.scorePlayer);

@@ -16,6 +16,7 @@ public class RoundTests
     public void EachResultScoresShowsTheNextMinuteAndTheLastRoundReturnsToTheMenu()
     {
         Play.Start("goalkeepit");
+        Play.Find("kicker").SetActive(false);
         Finish(0);
         Assert.Contains("screen: 60' <b>0 - 1</b>", Play.Printed);
         Program.Wait(1.1f);

@@ -19,7 +19,7 @@ public class ShootingTests
         Program.Run("swipe 0.2 0.4 0.5 0.7 0.5");
         Assert.Equal(1.35f, Position("player").x, 3);
         Assert.Equal(1.35f, Position("ball").x, 3);
-        Play.Shoot(0.65f);
+        Play.Shoot(0.59f);
         Play.Until(() => Play.Find("goal particles 1").GetComponent<ParticleSystem>().isPlaying, 4);
         Assert.Contains(replay.savedReplay.Cast<System.Collections.Hashtable>(), e => e.ContainsKey(replay._SMOKE));
         Program.Wait(1.9f);
@@ -50,7 +50,7 @@ public class ShootingTests
     {
         Play.Start("football");
         Play.Calm();
-        Play.Shoot(0.62f);
+        Play.Shoot(0.58f);
         Program.Wait(1);
         GameObject keeper = Play.Find("goalkeeper");
         Assert.True(keeper.GetComponent<Animation>().IsPlaying("portero_despeje_lateral_izquierdo_raso"));
@@ -81,7 +81,7 @@ public class ShootingTests
     }
 
     [Fact]
-    public void FireMakesTheNextShotStrongerAndFlatter()
+    public void AShotLiftsTheBallAndFireMakesItStrongerAndFlatter()
     {
         Vector3 Kick(bool fire)
         {
@@ -95,6 +95,7 @@ public class ShootingTests
             return Play.Find("ball").GetComponent<Rigidbody>().velocity;
         }
         Vector3 plain = Kick(false), strong = Kick(true);
+        Assert.InRange(plain.y / plain.z, 0.1f, 0.2f);
         Assert.InRange(strong.magnitude / plain.magnitude, 1.45f, 1.55f);
         Assert.InRange(Mathf.Abs(strong.y / strong.z), 0, Mathf.Abs(plain.y / plain.z) / 1.4f);
     }
@@ -103,7 +104,8 @@ public class ShootingTests
     [InlineData("tackle", 10)]
     [InlineData("run", 6)]
     [InlineData("leave", 7)]
-    public void RoundEndsOnATackleAtZ172OrWithTheBallLeftBehind(string how, int code)
+    [InlineData("rest", 1)]
+    public void RoundEndsOnATackleAtZ172WithTheBallLeftBehindOrAtRest(string how, int code)
     {
         Play.Start("football");
         Play.Calm();
@@ -114,6 +116,11 @@ public class ShootingTests
         }
         if (how == "leave")
             Play.Find("ball").transform.position = new Vector3(0, 0.11f, 144);
+        if (how == "rest")
+        {
+            Play.Find("ball").transform.position = new Vector3(5, 0.11f, 165);
+            Play.Find("ball").GetComponent<Rigidbody>().velocity = Vector3.zero;
+        }
         Play.Until(() => Play.Printed.Contains("onfiniiiiiish"), 9);
         Assert.Contains("onfiniiiiiish " + code + "\n", Play.Printed);
     }
