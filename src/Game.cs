@@ -2,8 +2,6 @@ using Boo.Lang.Runtime;
 using System;
 using System.Collections;
 using UnityEngine;
-using Runtime_Array = UnityScript.Lang.Array;
-using Runtime_RuntimeServices = Boo.Lang.Runtime.RuntimeServices;
 
 [Serializable]
 public class Game : MonoBehaviour
@@ -24,7 +22,7 @@ public class Game : MonoBehaviour
     /// (scene "goalkeepit").
     /// </summary>
     [NonSerialized]
-    public static Runtime_Array steps = (Runtime_Array) new int[] {
+    public static UnityScript.Lang.Array steps = (UnityScript.Lang.Array) new int[] {
             0,
             1,
             0,
@@ -39,7 +37,7 @@ public class Game : MonoBehaviour
     /// Shown before each round in the form "&lt;value&gt;'".
     /// </summary>
     [NonSerialized]
-    public static Runtime_Array stepsTime = (Runtime_Array) new int[] {
+    public static UnityScript.Lang.Array stepsTime = (UnityScript.Lang.Array) new int[] {
             0,
             1,
             0,
@@ -92,7 +90,7 @@ public class Game : MonoBehaviour
             alreadyFinished = true;
             if (success == 0)
             {
-                if (Runtime_RuntimeServices.EqualityOperator(steps[currentStep], 0))
+                if (RuntimeServices.EqualityOperator(steps[currentStep], 0))
                     scorePlayer += 1;
                 else
                     scoreCpu += 1;
@@ -101,7 +99,7 @@ public class Game : MonoBehaviour
             string score = scorePlayer + " - " + scoreCpu;
             // A player goal with replays on reloads the same scene to replay it without moving on;
             // the round advances after the replay.
-            if ((Runtime_RuntimeServices.EqualityOperator(steps[currentStep], 0) && (success == 0 && replay.replayEnabled)))
+            if ((RuntimeServices.EqualityOperator(steps[currentStep], 0) && (success == 0 && replay.replayEnabled)))
             {
                 mainCamera.BroadcastMessage("changeText", "REPLAY");
                 level = "football";
@@ -112,7 +110,7 @@ public class Game : MonoBehaviour
                 ++currentStep;
                 if (currentStep < steps.length)
                 {
-                    if (Runtime_RuntimeServices.EqualityOperator(steps[currentStep], 1))
+                    if (RuntimeServices.EqualityOperator(steps[currentStep], 1))
                         level = "goalkeepit";
                     else
                         level = "football";
@@ -137,7 +135,7 @@ public class Game : MonoBehaviour
 
     public virtual IEnumerator delay(Boo.Lang.ICallable func, object time)
     {
-        yield return new WaitForSeconds(Runtime_RuntimeServices.UnboxSingle(time));
+        yield return new WaitForSeconds(RuntimeServices.UnboxSingle(time));
         func.Call(new object[0]);
     }
 

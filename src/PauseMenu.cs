@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Runtime_RuntimeServices = Boo.Lang.Runtime.RuntimeServices;
+using Boo.Lang.Runtime;
 using UnityEngine.UI;
 
 [Serializable]
@@ -69,7 +69,7 @@ public class PauseMenu : MonoBehaviour
 
     public virtual IEnumerator delay(Boo.Lang.ICallable func, object time)
     {
-        yield return new WaitForSeconds(Runtime_RuntimeServices.UnboxSingle(time));
+        yield return new WaitForSeconds(RuntimeServices.UnboxSingle(time));
         func.Call(new object[0]);
     }
 

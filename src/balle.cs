@@ -2,8 +2,6 @@ using Boo.Lang.Runtime;
 using System;
 using System.Collections;
 using UnityEngine;
-using Runtime_Array = UnityScript.Lang.Array;
-using Runtime_RuntimeServices = Boo.Lang.Runtime.RuntimeServices;
 
 [Serializable]
 public class balle : MonoBehaviour
@@ -98,7 +96,7 @@ public class balle : MonoBehaviour
         float magnitude = GetComponent<Rigidbody>().velocity.magnitude;
         if (!((double)magnitude <= 1.0))
         {
-            if (Runtime_RuntimeServices.EqualityOperator(tag, "poteau"))
+            if (RuntimeServices.EqualityOperator(tag, "poteau"))
             {
                 ParticleSystem bimInstance = (ParticleSystem)UnityEngine.Object.Instantiate(postParticles, position, transform.rotation);
                 // At speed 20 the post burst gets size 0.4, speed 10 and 21 particles.
@@ -107,7 +105,7 @@ public class balle : MonoBehaviour
                 bimInstance.maxParticles = (int)(magnitude + 1.0);
                 // The same settings are passed on through onParticles, in this order: prefab,
                 // position, rotation, size, speed, count.
-                Runtime_Array handler = (Runtime_Array) new object[0];
+                UnityScript.Lang.Array handler = new UnityScript.Lang.Array();
                 handler.push(postParticles);
                 handler.push(position);
                 handler.push(transform.rotation);
@@ -116,13 +114,13 @@ public class balle : MonoBehaviour
                 handler.push(bimInstance.maxParticles);
                 gameHolder.BroadcastMessage("onParticles", handler);
             }
-            else if (Runtime_RuntimeServices.EqualityOperator(tag, "box"))
+            else if (RuntimeServices.EqualityOperator(tag, "box"))
             {
                 ParticleSystem bamInstance = (ParticleSystem)UnityEngine.Object.Instantiate(boxParticles, position, transform.rotation);
                 bamInstance.startSize = magnitude / 20f;
                 // At speed 20 a box hit gives 5 particles, a keeper hit gives 3.
                 bamInstance.maxParticles = (int)((double)magnitude / 5.0 + 1.0);
-                Runtime_Array handler = (Runtime_Array) new object[0];
+                UnityScript.Lang.Array handler = new UnityScript.Lang.Array();
                 handler.push(boxParticles);
                 handler.push(position);
                 handler.push(transform.rotation);
@@ -131,12 +129,12 @@ public class balle : MonoBehaviour
                 handler.push(bamInstance.maxParticles);
                 gameHolder.BroadcastMessage("onParticles", handler);
             }
-            else if (Runtime_RuntimeServices.EqualityOperator(tag, "GoalKeeper"))
+            else if (RuntimeServices.EqualityOperator(tag, "GoalKeeper"))
             {
                 ParticleSystem bamInstance = (ParticleSystem)UnityEngine.Object.Instantiate(boxParticles, position, transform.rotation);
                 bamInstance.startSize = magnitude / 20f;
                 bamInstance.maxParticles = (int)((double)magnitude / 10.0 + 1.0);
-                Runtime_Array handler = (Runtime_Array) new object[0];
+                UnityScript.Lang.Array handler = new UnityScript.Lang.Array();
                 handler.push(boxParticles);
                 handler.push(position);
                 handler.push(transform.rotation);
@@ -145,11 +143,11 @@ public class balle : MonoBehaviour
                 handler.push(bamInstance.maxParticles);
                 gameHolder.BroadcastMessage("onParticles", handler);
             }
-            else if (Runtime_RuntimeServices.EqualityOperator(tag, "goal_inside"))
+            else if (RuntimeServices.EqualityOperator(tag, "goal_inside"))
             {
                 // Outside a replay, a goal of a shooting round clears ignoreNext on replay before
                 // the goal is reported, so that Game's reload replays it.
-                if (!replay.isReplaying && Runtime_RuntimeServices.EqualityOperator(Game.steps[Game.currentStep], 0))
+                if (!replay.isReplaying && RuntimeServices.EqualityOperator(Game.steps[Game.currentStep], 0))
                     replay.ignoreNext = false;
                 // Missing goal particle systems must not stop the goal from being reported.
                 try
@@ -171,7 +169,7 @@ public class balle : MonoBehaviour
                 {
                 }
             }
-            else if ((!inFireWow && Runtime_RuntimeServices.EqualityOperator(tag, "fire")))
+            else if ((!inFireWow && RuntimeServices.EqualityOperator(tag, "fire")))
             {
                 inFireWow = true;
                 player.BroadcastMessage("onFireWow");
@@ -185,7 +183,7 @@ public class balle : MonoBehaviour
     /// </summary>
     public virtual IEnumerator delay(Boo.Lang.ICallable func, object time)
     {
-        yield return new WaitForSeconds(Runtime_RuntimeServices.UnboxSingle(time));
+        yield return new WaitForSeconds(RuntimeServices.UnboxSingle(time));
         func.Call(new object[0]);
     }
 

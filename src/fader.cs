@@ -1,7 +1,6 @@
 using Boo.Lang.Runtime;
 using System;
 using UnityEngine;
-using Runtime_RuntimeServices = Boo.Lang.Runtime.RuntimeServices;
 
 [Serializable]
 public class fader : MonoBehaviour
@@ -120,7 +119,7 @@ public class fader : MonoBehaviour
     public virtual void fadeIn(object newStay)
     {
         alpha = 1;
-        stay = Runtime_RuntimeServices.UnboxBoolean(newStay);
+        stay = RuntimeServices.UnboxBoolean(newStay);
         @out = false;
         fading = true;
     }

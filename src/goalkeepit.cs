@@ -2,8 +2,6 @@ using Boo.Lang.Runtime;
 using System;
 using System.Collections;
 using UnityEngine;
-using Runtime_Array = UnityScript.Lang.Array;
-using Runtime_RuntimeServices = Boo.Lang.Runtime.RuntimeServices;
 
 [Serializable]
 public class goalkeepit : MonoBehaviour
@@ -15,7 +13,7 @@ public class goalkeepit : MonoBehaviour
     /// </summary>
     [NonSerialized]
     public static int STATE_RESTING;
-    private Runtime_Array mTouches;
+    private UnityScript.Lang.Array mTouches;
     private int state;
     private AnimationState animationState;
     [NonSerialized]
@@ -37,7 +35,7 @@ public class goalkeepit : MonoBehaviour
     public goalkeepit()
     {
         state = STATE_RESTING;
-        mTouches = (Runtime_Array) new object[0];
+        mTouches = new UnityScript.Lang.Array();
     }
 
     public virtual void Start()
@@ -123,7 +121,7 @@ public class goalkeepit : MonoBehaviour
                 // Only a resting keeper reads input, so a swipe made during a dive is lost.
                 if (isPressBegin())
                 {
-                    mTouches = (Runtime_Array) new object[0];
+                    mTouches = new UnityScript.Lang.Array();
                     mTouchTimeBegin = Time.timeSinceLevelLoad;
                 }
                 else if (isPressing())
@@ -132,7 +130,7 @@ public class goalkeepit : MonoBehaviour
                 {
                     mTouchTimeEnd = Time.timeSinceLevelLoad;
                     letJump(mTouches, mTouchTimeBegin, mTouchTimeEnd);
-                    mTouches = (Runtime_Array) new object[0];
+                    mTouches = new UnityScript.Lang.Array();
                 }
                 // A short swipe sets strafe to ±0.5; it moves the keeper by factor×strafe/3 a
                 // frame and decays by 5% each frame until within TRESHOLD.
@@ -152,7 +150,7 @@ public class goalkeepit : MonoBehaviour
     /// Decides the dive from the first and last sampled pointer position, as screen fractions; a
     /// swipe under 5% in both directions is ignored.
     /// </summary>
-    public virtual void letJump(Runtime_Array touches, float touchTimeBegin, float touchTimeEnd)
+    public virtual void letJump(UnityScript.Lang.Array touches, float touchTimeBegin, float touchTimeEnd)
     {
         if ((touches == null || touches.length <= 0))
             return;
@@ -208,7 +206,7 @@ public class goalkeepit : MonoBehaviour
 
     public virtual IEnumerator delay(Boo.Lang.ICallable func, object time)
     {
-        yield return new WaitForSeconds(Runtime_RuntimeServices.UnboxSingle(time));
+        yield return new WaitForSeconds(RuntimeServices.UnboxSingle(time));
         func.Call(new object[0]);
     }
 
