@@ -23,32 +23,32 @@ public class gui_main : MonoBehaviour
             Game.scorePlayer = 0;
             Game.scoreCpu = 0;
             Game.currentStep = 0;
-            var arr = new UnityScript.Lang.Array();
+            var steps = new UnityScript.Lang.Array();
             // Random.Range with ints excludes the maximum, so there are 2 to 4 defending rounds
             // (1) and always one or two more attacking rounds (0).
             var opp = UnityEngine.Random.Range(2, 5);
             var pla = UnityEngine.Random.Range(opp + 1, opp + 3);
-            for (var i7 = 0; i7 < opp; i7++)
+            for (var i = 0; i < opp; i++)
             {
-                arr.push(1);
+                steps.push(1);
             }
-            for (var i8 = 0; i8 < pla; i8++)
+            for (var i = 0; i < pla; i++)
             {
-                arr.push(0);
+                steps.push(0);
             }
-            RandomizeArray(arr);
-            Game.steps = arr;
-            var arr2 = new UnityScript.Lang.Array();
-            for (var i3 = 0; i3 < arr.length; i3++)
+            RandomizeArray(steps);
+            Game.steps = steps;
+            var stepsTime = new UnityScript.Lang.Array();
+            for (var i = 0; i < steps.length; i++)
             {
                 // Integer division spreads the rounds over 90 minutes. For example, 7 rounds give
                 // 90/7 = 12, so the minutes are 12, 24, ... 84.
-                arr2.push(90 / arr.length * (1 + i3));
+                stepsTime.push(90 / steps.length * (1 + i));
             }
-            Game.stepsTime = arr2.Sort();
+            Game.stepsTime = stepsTime.Sort();
             // The first minute becomes 1 up to one below the second round's minute, which is 1..23
             // for seven rounds.
-            arr2[0] = UnityEngine.Random.Range(1, (int)arr2[1]);
+            stepsTime[0] = UnityEngine.Random.Range(1, (int)stepsTime[1]);
             BroadcastMessage("changeText", Game.stepsTime[0] + "'\n\n<b>0 - 0</b>");
             // A step of 0 loads the running level and a step of 1 loads the goalkeeping level.
             if ((int)Game.steps[0] == 0)
@@ -115,9 +115,9 @@ public class gui_main : MonoBehaviour
             return_list.Add(temp_list[index]);
             temp_list.RemoveAt(index);
         }
-        for (var i1 = 0; i1 < arr.Count; i1++)
+        for (var i = 0; i < arr.Count; i++)
         {
-            arr[i1] = return_list[i1];
+            arr[i] = return_list[i];
         }
     }
 

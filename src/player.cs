@@ -91,7 +91,7 @@ public class player : MonoBehaviour
         // bend between the two halves sets the curve.
         var middle = touches.length / 3;
         Vector3 start = (Vector3)touches[0];
-        Vector3 middle2 = (Vector3)touches[middle];
+        Vector3 middlePoint = (Vector3)touches[middle];
         Vector3 end = (Vector3)touches[touches.length - 1];
         // Both values are fractions of the screen and are positive when the finger moves left or
         // down.
@@ -114,8 +114,8 @@ public class player : MonoBehaviour
                 this.GetComponent<Rigidbody>().isKinematic = true;
                 // The Vector3 difference is converted to Vector2, which drops z, so only screen x
                 // and y count.
-                var startAngle = Angle(start - middle2);
-                var curveAngle = Angle(middle2 - end) - startAngle;
+                var startAngle = Angle(start - middlePoint);
+                var curveAngle = Angle(middlePoint - end) - startAngle;
                 var aim = (startAngle - 180) * Mathf.Deg2Rad + (goal.position.x - this.GetComponent<Transform>().position.x) / 100;
                 // With curveMax at 1, a 90-degree bend gives -0.5.
                 curveEffect = curveAngle * -curveMax / 180;

@@ -136,11 +136,11 @@ public class replay : UnityEngine.MonoBehaviour
             replayGui.active = false;
             prefabs = ((UnityScript.Lang.Array)(new UnityScript.Lang.Array()));
             savedReplay = ((UnityScript.Lang.Array)(new UnityScript.Lang.Array()));
-            System.Collections.Hashtable a = new System.Collections.Hashtable();
-            a["seed"] = UnityEngine.Random.seed;
+            System.Collections.Hashtable seedInfo = new System.Collections.Hashtable();
+            seedInfo["seed"] = UnityEngine.Random.seed;
             // Entry 0 holds only the seed and no _TIME. resetReplay starts playback at index 1 so
             // this entry is never treated as a frame.
-            savedReplay.push(a);
+            savedReplay.push(seedInfo);
             cam1.enabled = true;
             cam2.enabled = false;
             UnityEngine.Time.timeScale = ((float)(1));
@@ -170,25 +170,25 @@ public class replay : UnityEngine.MonoBehaviour
         // that, so the array can grow past the cap.
         if (savedReplay.length < 1000)
         {
-            System.Collections.Hashtable a = new System.Collections.Hashtable();
-            a[_TIME] = UnityEngine.Time.timeSinceLevelLoad;
-            a[BALL_POSITION] = ball.position;
-            a[BALL_ROTATION] = ball.rotation;
-            a[PLAYER_POSITION] = player.position;
-            a[PLAYER_ROTATION] = player.rotation;
-            a[PLAYER_ANIMATION_CLIP] = getCurrentAnimation(player);
+            System.Collections.Hashtable frame = new System.Collections.Hashtable();
+            frame[_TIME] = UnityEngine.Time.timeSinceLevelLoad;
+            frame[BALL_POSITION] = ball.position;
+            frame[BALL_ROTATION] = ball.rotation;
+            frame[PLAYER_POSITION] = player.position;
+            frame[PLAYER_ROTATION] = player.rotation;
+            frame[PLAYER_ANIMATION_CLIP] = getCurrentAnimation(player);
             // No time is stored when no clip is enabled. The replay then skips the clip and
             // normalizedTime for that frame.
-            if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(a[PLAYER_ANIMATION_CLIP], null))
+            if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(frame[PLAYER_ANIMATION_CLIP], null))
             {
-                a[PLAYER_ANIMATION_TIME] = ((UnityEngine.Component)(player)).GetComponent<UnityEngine.Animation>()[((string)(Boo.Lang.Runtime.RuntimeServices.Coerce(a[PLAYER_ANIMATION_CLIP], typeof(string))))].normalizedTime;
+                frame[PLAYER_ANIMATION_TIME] = ((UnityEngine.Component)(player)).GetComponent<UnityEngine.Animation>()[((string)(Boo.Lang.Runtime.RuntimeServices.Coerce(frame[PLAYER_ANIMATION_CLIP], typeof(string))))].normalizedTime;
             }
-            a[GK_POSITION] = goalKeeper.position;
-            a[GK_ROTATION] = goalKeeper.rotation;
-            a[GK_ANIMATION_CLIP] = getCurrentAnimation(goalKeeper);
-            if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(a[GK_ANIMATION_CLIP], null))
+            frame[GK_POSITION] = goalKeeper.position;
+            frame[GK_ROTATION] = goalKeeper.rotation;
+            frame[GK_ANIMATION_CLIP] = getCurrentAnimation(goalKeeper);
+            if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(frame[GK_ANIMATION_CLIP], null))
             {
-                a[GK_ANIMATION_TIME] = ((UnityEngine.Component)(goalKeeper)).GetComponent<UnityEngine.Animation>()[((string)(Boo.Lang.Runtime.RuntimeServices.Coerce(a[GK_ANIMATION_CLIP], typeof(string))))].normalizedTime;
+                frame[GK_ANIMATION_TIME] = ((UnityEngine.Component)(goalKeeper)).GetComponent<UnityEngine.Animation>()[((string)(Boo.Lang.Runtime.RuntimeServices.Coerce(frame[GK_ANIMATION_CLIP], typeof(string))))].normalizedTime;
             }
             {
                 // Each entry holds [position, rotation] at the same index as in prefabs. The
@@ -213,9 +213,9 @@ public class replay : UnityEngine.MonoBehaviour
                         ++prefabIndex;
                     }
                 }
-                a[_PREFABS] = prefabsList;
+                frame[_PREFABS] = prefabsList;
             }
-            savedReplay.push(a);
+            savedReplay.push(frame);
         }
     }
     public virtual void resetReplay()
@@ -232,10 +232,10 @@ public class replay : UnityEngine.MonoBehaviour
                     {
                         break;
                     }
-                    UnityEngine.Transform prefaba = ((UnityEngine.Transform)(Boo.Lang.Runtime.RuntimeServices.Coerce(prefabs[prefabIndex], typeof(UnityEngine.Transform))));
+                    UnityEngine.Transform prefab = ((UnityEngine.Transform)(Boo.Lang.Runtime.RuntimeServices.Coerce(prefabs[prefabIndex], typeof(UnityEngine.Transform))));
                     // These objects were spawned by the replay or kept from recording. They are
                     // destroyed so a looped replay can spawn them again from the _PREFAB entries.
-                    UnityEngine.Object.Destroy(prefaba.gameObject);
+                    UnityEngine.Object.Destroy(prefab.gameObject);
                     ++prefabIndex;
                 }
             }
