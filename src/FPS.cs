@@ -23,9 +23,9 @@ public class FPS : MonoBehaviour
     {
         // Without a Text component there is nowhere to write, so the script disables itself and
         // Update never runs.
-        if (!(bool)gameObject.GetComponent<Text>())
+        if (!gameObject.GetComponent<Text>())
         {
-            print((object)"FramesPerSecond needs a GUIText component!");
+            print("FramesPerSecond needs a GUIText component!");
             enabled = false;
         }
         else
@@ -41,10 +41,10 @@ public class FPS : MonoBehaviour
         // at timeScale 1 and 0.02 s a frame this adds 50.
         accum += Time.timeScale / Time.deltaTime;
         ++frames;
-        if ((double)timeleft > 0.0)
+        if (timeleft > 0)
             return;
         // Average over the interval, e.g. 30 frames summing 1800 shows "60.00".
-        GetComponent<Text>().text = ""+(accum / frames).ToString("f2");
+        GetComponent<Text>().text = (accum / frames).ToString("f2");
         timeleft = updateInterval;
         accum = 0.0f;
         frames = 0;

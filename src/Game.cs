@@ -114,7 +114,7 @@ public class Game : MonoBehaviour
                         level = "goalkeepit";
                     else
                         level = "football";
-                    mainCamera.BroadcastMessage("changeText", ((((object)stepsTime[currentStep] + "'\n\n<b>") + (object)score) + "</b>"));
+                    mainCamera.BroadcastMessage("changeText", stepsTime[currentStep] + "'\n\n<b>" + score + "</b>");
                 }
                 else
                 {
@@ -124,12 +124,12 @@ public class Game : MonoBehaviour
                         message = "Impressive ! :D";
                     else if (scoreCpu > scorePlayer)
                         message = "Too bad... :\'(";
-                    mainCamera.BroadcastMessage("changeText", ((((message + "\n\n<b>") + (object)score) + "</b>")));
+                    mainCamera.BroadcastMessage("changeText", message + "\n\n<b>" + score + "</b>");
                 }
             }
             mainCamera.BroadcastMessage("fadeIn", true);
             // Waits for the fade: 4 seconds before the main menu, 1 second between rounds.
-            StartCoroutine_Auto(delay(new ActionCallable(delegate(){print(("load : "+level));Application.LoadLevel(level);}), (string.Compare(level, "main", System.StringComparison.Ordinal) == 0 ? 4 : 1)));
+            StartCoroutine_Auto(delay(new ActionCallable(delegate(){print("load : " + level);Application.LoadLevel(level);}), (level == "main" ? 4 : 1)));
         }
     }
 

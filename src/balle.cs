@@ -58,7 +58,7 @@ public class balle : MonoBehaviour
         }
         // Once below y = -1 onFinish(2) is sent every frame; Game ignores repeats through
         // alreadyFinished.
-        if ((double)GetComponent<Transform>().position.y >= -1.0)
+        if (GetComponent<Transform>().position.y >= -1)
             return;
         gameHolder.BroadcastMessage("onFinish", 2);
     }
@@ -94,7 +94,7 @@ public class balle : MonoBehaviour
     public virtual void handleWithTag(object tag, Vector3 position)
     {
         float magnitude = GetComponent<Rigidbody>().velocity.magnitude;
-        if (!((double)magnitude <= 1.0))
+        if (!(magnitude <= 1))
         {
             if (RuntimeServices.EqualityOperator(tag, "poteau"))
             {

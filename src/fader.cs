@@ -56,7 +56,7 @@ public class fader : MonoBehaviour
             return;
         // Nothing changes for the first timeOffset seconds (4 by default), so the overlay holds
         // fully drawn.
-        if ((double)timeOffset <= 0.0)
+        if (timeOffset <= 0)
         {
             alpha += fadeDir*fadeSpeed*Time.deltaTime;
             alpha = Mathf.Clamp01(alpha);
@@ -84,14 +84,14 @@ public class fader : MonoBehaviour
         GUI.depth = drawDepth;
         // The overlay slides down as it fades: with alpha 0.5 its top is at 75% of the screen
         // height.
-        GUI.DrawTexture((new Rect(0, (1 - GUI.color.a*GUI.color.a)*Screen.height, Screen.width, (Screen.height * 1f))), fadeTexture);
+        GUI.DrawTexture(new Rect(0, (1 - GUI.color.a*GUI.color.a)*Screen.height, Screen.width, Screen.height), fadeTexture);
         if ((text != null))
         {
             GUIStyle style = new GUIStyle();
             style.fontSize = Screen.width/8;
             style.alignment = TextAnchor.MiddleCenter;
             style.font = font;
-            GUI.Label((new Rect(0, (1 - GUI.color.a*GUI.color.a)*Screen.height, Screen.width, (Screen.height * 1f))), text, style);
+            GUI.Label(new Rect(0, (1 - GUI.color.a*GUI.color.a)*Screen.height, Screen.width, Screen.height), text, style);
         }
         else if ((logoTexture != null))
             drawMiddle(logoTexture, GUI.color.a*GUI.color.a);

@@ -157,13 +157,13 @@ public class goalkeepit : MonoBehaviour
         Vector3 pos = (Vector3)touches[0];
         Vector3 last = (Vector3)touches[touches.length - 1];
         // Positive strafe means the pointer moved left, which picks the left animations.
-        float strafe = (pos.x - last.x)/(int)Screen.width;
-        float up = (pos.y - last.y)/(int)Screen.height;
+        float strafe = (pos.x - last.x)/Screen.width;
+        float up = (pos.y - last.y)/Screen.height;
         if ((Mathf.Abs(strafe) > TRESHOLD || !(Mathf.Abs(up) <= TRESHOLD)))
         {
             // Swiping up more than 5% of the screen height jumps: left or right if sideways beyond
             // 10%, straight up otherwise.
-            if (!(up >= (-TRESHOLD)*1f))
+            if (!(up >= -TRESHOLD))
             {
                 if (!(strafe <= TRESHOLD*2f))
                 {
@@ -181,22 +181,22 @@ public class goalkeepit : MonoBehaviour
                     state = STATE_JUMP_UP;
                 }
             }
-            else if (!(up <= TRESHOLD*1f))
+            else if (!(up <= TRESHOLD))
             {
-                if (!(strafe <= TRESHOLD*1f))
+                if (!(strafe <= TRESHOLD))
                 {
                     GetComponent<Animation>().Play("portero_despeje_lateral_izquierdo_raso");
                     state = STATE_DOWN_LEFT;
                 }
-                else if (!(strafe >= -TRESHOLD*1f))
+                else if (!(strafe >= -TRESHOLD))
                 {
                     GetComponent<Animation>().Play("portero_despeje_lateral_derecho_raso");
                     state = STATE_DOWN_RIGHT;
                 }
             }
-            else if (!(strafe <= TRESHOLD*1f))
+            else if (!(strafe <= TRESHOLD))
                 this.strafe = 0.5f;
-            else if (!(strafe >= -TRESHOLD*1f))
+            else if (!(strafe >= -TRESHOLD))
                 this.strafe = -0.5f;
             // Swipe strength scales the dive speed, e.g. 0.2 across and 0.3 up gives 0.5, capped
             // at 1.

@@ -82,7 +82,7 @@ public class gui_main : MonoBehaviour
     public virtual void loadLevel(string level)
     {
         BroadcastMessage("fadeIn", true);
-        StartCoroutine(delay((Boo.Lang.ICallable)new CompilerGenerated.ActionCallable(() => {
+        StartCoroutine(delay(new CompilerGenerated.ActionCallable(() => {
             Application.LoadLevel(level);
         }),0.5f));
     }
@@ -107,7 +107,7 @@ public class gui_main : MonoBehaviour
     /// </summary>
     public static void RandomizeArray(UnityScript.Lang.Array arr)
     {
-        var temp_list = new UnityScript.Lang.Array((System.Collections.IEnumerable)arr);
+        var temp_list = new UnityScript.Lang.Array(arr);
         var return_list = new UnityScript.Lang.Array();
         for (var i = arr.Count - 1; i >= 0; i--)
         {

@@ -49,18 +49,18 @@ public class opponent : MonoBehaviour
                 if (!tacle)
                 {
                     this.GetComponent<Animation>().Play("tiro");
-                    this.GetComponent<Rigidbody>().GetComponent<ConstantForce>().relativeForce = new Vector3(0, 0, 200);
+                    this.GetComponent<ConstantForce>().relativeForce = new Vector3(0, 0, 200);
                     tacle = true;
                 }
                 // The sideways force is relative to the opponent's own orientation, so its sign
                 // follows the facing set by LookAt and onTarget.
                 if (this.GetComponent<Transform>().position.x < target.position.x)
                 {
-                    this.GetComponent<Rigidbody>().GetComponent<ConstantForce>().relativeForce = new Vector3(-10, this.GetComponent<Rigidbody>().GetComponent<ConstantForce>().relativeForce.y, this.GetComponent<Rigidbody>().GetComponent<ConstantForce>().relativeForce.z);
+                    this.GetComponent<ConstantForce>().relativeForce = new Vector3(-10, this.GetComponent<ConstantForce>().relativeForce.y, this.GetComponent<ConstantForce>().relativeForce.z);
                 }
                 else if (this.GetComponent<Transform>().position.x > target.position.x)
                 {
-                    this.GetComponent<Rigidbody>().GetComponent<ConstantForce>().relativeForce = new Vector3(10, this.GetComponent<Rigidbody>().GetComponent<ConstantForce>().relativeForce.y, this.GetComponent<Rigidbody>().GetComponent<ConstantForce>().relativeForce.z);
+                    this.GetComponent<ConstantForce>().relativeForce = new Vector3(10, this.GetComponent<ConstantForce>().relativeForce.y, this.GetComponent<ConstantForce>().relativeForce.z);
                 }
             }
             else if (!(this.GetComponent<Transform>().position.z - target.position.z >= 20))
@@ -71,16 +71,16 @@ public class opponent : MonoBehaviour
                 if (!acc)
                 {
                     this.GetComponent<Animation>().Play("corriendo");
-                    this.GetComponent<Rigidbody>().GetComponent<ConstantForce>().relativeForce = new Vector3(0, 0, 150);
+                    this.GetComponent<ConstantForce>().relativeForce = new Vector3(0, 0, 150);
                     acc = true;
                 }
                 if (this.GetComponent<Transform>().position.x < target.position.x)
                 {
-                    this.GetComponent<Rigidbody>().GetComponent<ConstantForce>().relativeForce = new Vector3(-8, this.GetComponent<Rigidbody>().GetComponent<ConstantForce>().relativeForce.y, this.GetComponent<Rigidbody>().GetComponent<ConstantForce>().relativeForce.z);
+                    this.GetComponent<ConstantForce>().relativeForce = new Vector3(-8, this.GetComponent<ConstantForce>().relativeForce.y, this.GetComponent<ConstantForce>().relativeForce.z);
                 }
                 else if (this.GetComponent<Transform>().position.x > target.position.x)
                 {
-                    this.GetComponent<Rigidbody>().GetComponent<ConstantForce>().relativeForce = new Vector3(8, this.GetComponent<Rigidbody>().GetComponent<ConstantForce>().relativeForce.y, this.GetComponent<Rigidbody>().GetComponent<ConstantForce>().relativeForce.z);
+                    this.GetComponent<ConstantForce>().relativeForce = new Vector3(8, this.GetComponent<ConstantForce>().relativeForce.y, this.GetComponent<ConstantForce>().relativeForce.z);
                 }
             }
             // A contact counts only after the tackle has started. It is reported once the target

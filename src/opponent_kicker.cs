@@ -31,7 +31,7 @@ public class opponent_kicker : MonoBehaviour
         if (!stopped && rbOf(ball).velocity.z < -1)
         {
             stopped = true;
-            StartCoroutine(delay((Boo.Lang.ICallable)new CompilerGenerated.ActionCallable(() => {
+            StartCoroutine(delay(new CompilerGenerated.ActionCallable(() => {
                 game.BroadcastMessage("onFinish", 4);
             }),4));
         }
@@ -52,8 +52,8 @@ public class opponent_kicker : MonoBehaviour
                 // After 0.75 s, matching the animation, the kicker stops running. The ball is
                 // aimed at the shifted goal centre with a random lift of 1..7 and a force of
                 // 2000..2499, and then slow motion starts.
-                StartCoroutine(delay((Boo.Lang.ICallable)new CompilerGenerated.ActionCallable(() => {
-                    this.GetComponent<Rigidbody>().GetComponent<ConstantForce>().relativeForce = new Vector3(0, 0, 0);
+                StartCoroutine(delay(new CompilerGenerated.ActionCallable(() => {
+                    this.GetComponent<ConstantForce>().relativeForce = new Vector3(0, 0, 0);
                     var direction = posOf(goal_center) - posOf(ball);
                     direction.y = UnityEngine.Random.Range(1, 8);
                     rbOf(ball).AddForce(direction.normalized * UnityEngine.Random.Range(2000, 2500));
@@ -61,7 +61,7 @@ public class opponent_kicker : MonoBehaviour
                 }),0.75f));
                 // WaitForSeconds uses scaled time, so this 7 s fallback stretches while slow
                 // motion lasts.
-                StartCoroutine(delay((Boo.Lang.ICallable)new CompilerGenerated.ActionCallable(() => {
+                StartCoroutine(delay(new CompilerGenerated.ActionCallable(() => {
                     game.BroadcastMessage("onFinish", 5);
                 }),7));
             }

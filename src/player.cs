@@ -72,7 +72,7 @@ public class player : MonoBehaviour
         if (currentSpeed > 3)
         {
             var speedDiff = currentSpeed - 3;
-            var v = this.GetComponent<Rigidbody>().GetComponent<Rigidbody>().velocity.normalized;
+            var v = this.GetComponent<Rigidbody>().velocity.normalized;
             var slowDown = v * speedDiff;
             this.GetComponent<Rigidbody>().AddForce(-slowDown);
         }
@@ -106,7 +106,7 @@ public class player : MonoBehaviour
             effect = true;
             this.GetComponent<Animation>().Play("saque_esquina");
             // The ball is struck 0.75 s later to match the kick animation.
-            StartCoroutine(delay((Boo.Lang.ICallable)new CompilerGenerated.ActionCallable(() => {
+            StartCoroutine(delay(new CompilerGenerated.ActionCallable(() => {
                 ball_replacer.SetActive(false);
                 // Removing the collider and freezing the body keep the player from hitting the
                 // ball after the kick.
@@ -139,11 +139,11 @@ public class player : MonoBehaviour
                 // before the curve and fire factors.
                 ball.AddForce(direction.normalized * (!fireWow ? 1 : 1.5f) * (1 + Mathf.Abs(curveEffect) / 10) * 1000 / (0.2f + timeElapsed / 2));
                 goalKeeper.BroadcastMessage("onTire");
-                StartCoroutine(delay((Boo.Lang.ICallable)new CompilerGenerated.ActionCallable(() => {
+                StartCoroutine(delay(new CompilerGenerated.ActionCallable(() => {
                     game.BroadcastMessage("onFinish", 9);
                 }), 7));
                 // The curve impulses stop 0.75 s after the strike.
-                StartCoroutine(delay((Boo.Lang.ICallable)new CompilerGenerated.DelayedBoolCallback(() => effect = false), 0.75f));
+                StartCoroutine(delay(new CompilerGenerated.DelayedBoolCallback(() => effect = false), 0.75f));
             }), 0.75f));
         }
         else

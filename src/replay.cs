@@ -34,18 +34,18 @@ public class replay : UnityEngine.MonoBehaviour
     public replay()
     {
         {
-            zeroQuaternion = new UnityEngine.Quaternion(((float)(0)), ((float)(0)), ((float)(0)), ((float)(0)));
+            zeroQuaternion = new UnityEngine.Quaternion(0, 0, 0, 0);
             // These are the playback speeds cycled by the speed area. Index 0 (1x) is where
             // playback starts.
-            timeScales = ((UnityScript.Lang.Array)(new UnityScript.Lang.Array(new float[] { ((float)(1)), ((float)(0.5F)), ((float)(0.25F)) })));
+            timeScales = new UnityScript.Lang.Array(new float[] { 1, 0.5F, 0.25F });
             // The screen size is read once when the object is built. A later resolution change
             // does not move these areas.
-            speedButton = new UnityEngine.Rect(((float)(UnityEngine.Screen.width)) * 0.6F, ((float)(0)), ((float)(UnityEngine.Screen.width)), ((float)(UnityEngine.Screen.height)) * 0.6F);
+            speedButton = new UnityEngine.Rect(UnityEngine.Screen.width * 0.6F, 0, UnityEngine.Screen.width, UnityEngine.Screen.height * 0.6F);
             // Camera toggle area: bottom-left, 40% of width and height.
-            cameraButton = new UnityEngine.Rect(((float)(0)), ((float)(0)), ((float)(UnityEngine.Screen.width)) * 0.4F, ((float)(UnityEngine.Screen.height)) * 0.4F);
+            cameraButton = new UnityEngine.Rect(0, 0, UnityEngine.Screen.width * 0.4F, UnityEngine.Screen.height * 0.4F);
             // Close area: starts at 60% of width and height, which is the top-right part of the
             // screen.
-            closeButton = new UnityEngine.Rect(((float)(UnityEngine.Screen.width)) * 0.6F, ((float)(UnityEngine.Screen.height)) * 0.6F, ((float)(UnityEngine.Screen.width)), ((float)(UnityEngine.Screen.height)));
+            closeButton = new UnityEngine.Rect(UnityEngine.Screen.width * 0.6F, UnityEngine.Screen.height * 0.6F, UnityEngine.Screen.width, UnityEngine.Screen.height);
         }
     }
     [System.NonSerializedAttribute()]
@@ -93,24 +93,24 @@ public class replay : UnityEngine.MonoBehaviour
     [System.NonSerializedAttribute()]
     public static string START_SPEED = "sp";
     [System.NonSerializedAttribute()]
-    public static UnityScript.Lang.Array savedReplay = ((UnityScript.Lang.Array)(new UnityScript.Lang.Array()));
+    public static UnityScript.Lang.Array savedReplay = new UnityScript.Lang.Array();
     [System.NonSerializedAttribute()]
     public static bool replayEnabled = true;
     public static void resetReplayStatic()
     {
-        savedReplay = ((UnityScript.Lang.Array)(new UnityScript.Lang.Array()));
+        savedReplay = new UnityScript.Lang.Array();
     }
     public virtual void playReplay()
     {
         // The physics bodies and control scripts are removed first so that they do not move these
         // transforms while the replay sets them from the recording.
-        UnityEngine.Object.Destroy(((UnityEngine.Component)(ball)).GetComponent<UnityEngine.Rigidbody>());
-        UnityEngine.Object.Destroy(((UnityEngine.Component)(player)).GetComponent("player"));
-        UnityEngine.Object.Destroy(((UnityEngine.Component)(goalKeeper)).GetComponent("GoalKeeper_Script"));
-        UnityEngine.Object.Destroy(((UnityEngine.Component)(ball)).GetComponent("balle"));
-        UnityEngine.Object.Destroy(((UnityEngine.Component)(player)).GetComponent<UnityEngine.ConstantForce>());
-        UnityEngine.Object.Destroy(((UnityEngine.Component)(player)).GetComponent<UnityEngine.Rigidbody>());
-        UnityEngine.Time.timeScale = ((float)(1));
+        UnityEngine.Object.Destroy(ball.GetComponent<UnityEngine.Rigidbody>());
+        UnityEngine.Object.Destroy(player.GetComponent("player"));
+        UnityEngine.Object.Destroy(goalKeeper.GetComponent("GoalKeeper_Script"));
+        UnityEngine.Object.Destroy(ball.GetComponent("balle"));
+        UnityEngine.Object.Destroy(player.GetComponent<UnityEngine.ConstantForce>());
+        UnityEngine.Object.Destroy(player.GetComponent<UnityEngine.Rigidbody>());
+        UnityEngine.Time.timeScale = 1;
         cam2.enabled = false;
         cam1.enabled = true;
         // This puts the cursor back at entry 1 and clears any spawned objects left from the
@@ -134,8 +134,8 @@ public class replay : UnityEngine.MonoBehaviour
             // entry 0 so a replay can read it back.
             UnityEngine.Random.seed = ((int)(System.DateTime.Now.Ticks));
             replayGui.active = false;
-            prefabs = ((UnityScript.Lang.Array)(new UnityScript.Lang.Array()));
-            savedReplay = ((UnityScript.Lang.Array)(new UnityScript.Lang.Array()));
+            prefabs = new UnityScript.Lang.Array();
+            savedReplay = new UnityScript.Lang.Array();
             System.Collections.Hashtable seedInfo = new System.Collections.Hashtable();
             seedInfo["seed"] = UnityEngine.Random.seed;
             // Entry 0 holds only the seed and no _TIME. resetReplay starts playback at index 1 so
@@ -143,7 +143,7 @@ public class replay : UnityEngine.MonoBehaviour
             savedReplay.push(seedInfo);
             cam1.enabled = true;
             cam2.enabled = false;
-            UnityEngine.Time.timeScale = ((float)(1));
+            UnityEngine.Time.timeScale = 1;
             isReplaying = false;
         }
         // This is set on both paths, so the load after this one records again unless ignoreNext is
@@ -181,20 +181,20 @@ public class replay : UnityEngine.MonoBehaviour
             // normalizedTime for that frame.
             if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(frame[PLAYER_ANIMATION_CLIP], null))
             {
-                frame[PLAYER_ANIMATION_TIME] = ((UnityEngine.Component)(player)).GetComponent<UnityEngine.Animation>()[((string)(Boo.Lang.Runtime.RuntimeServices.Coerce(frame[PLAYER_ANIMATION_CLIP], typeof(string))))].normalizedTime;
+                frame[PLAYER_ANIMATION_TIME] = player.GetComponent<UnityEngine.Animation>()[((string)(Boo.Lang.Runtime.RuntimeServices.Coerce(frame[PLAYER_ANIMATION_CLIP], typeof(string))))].normalizedTime;
             }
             frame[GK_POSITION] = goalKeeper.position;
             frame[GK_ROTATION] = goalKeeper.rotation;
             frame[GK_ANIMATION_CLIP] = getCurrentAnimation(goalKeeper);
             if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(frame[GK_ANIMATION_CLIP], null))
             {
-                frame[GK_ANIMATION_TIME] = ((UnityEngine.Component)(goalKeeper)).GetComponent<UnityEngine.Animation>()[((string)(Boo.Lang.Runtime.RuntimeServices.Coerce(frame[GK_ANIMATION_CLIP], typeof(string))))].normalizedTime;
+                frame[GK_ANIMATION_TIME] = goalKeeper.GetComponent<UnityEngine.Animation>()[((string)(Boo.Lang.Runtime.RuntimeServices.Coerce(frame[GK_ANIMATION_CLIP], typeof(string))))].normalizedTime;
             }
             {
                 // Each entry holds [position, rotation] at the same index as in prefabs. The
                 // replay matches spawned objects to these entries by index, so the order must be
                 // kept.
-                UnityScript.Lang.Array prefabsList = ((UnityScript.Lang.Array)(new UnityScript.Lang.Array()));
+                UnityScript.Lang.Array prefabsList = new UnityScript.Lang.Array();
                 {
                     int prefabIndex = 0;
                     while (true)
@@ -205,7 +205,7 @@ public class replay : UnityEngine.MonoBehaviour
                         }
                         UnityEngine.Transform prefab = ((UnityEngine.Transform)(Boo.Lang.Runtime.RuntimeServices.Coerce(prefabs[prefabIndex], typeof(UnityEngine.Transform))));
                         {
-                            UnityScript.Lang.Array prefabInfo = ((UnityScript.Lang.Array)(new UnityScript.Lang.Array()));
+                            UnityScript.Lang.Array prefabInfo = new UnityScript.Lang.Array();
                             prefabInfo.push(prefab.position);
                             prefabInfo.push(prefab.rotation);
                             prefabsList.push(prefabInfo);
@@ -241,7 +241,7 @@ public class replay : UnityEngine.MonoBehaviour
             }
         }
         // A fresh list keeps the next pass's indexes aligned with the recorded prefab snapshots.
-        prefabs = ((UnityScript.Lang.Array)(new UnityScript.Lang.Array()));
+        prefabs = new UnityScript.Lang.Array();
         goal1.Stop();
         goal2.Stop();
     }
@@ -257,7 +257,7 @@ public class replay : UnityEngine.MonoBehaviour
         {
             if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape))
             {
-                savedReplay = ((UnityScript.Lang.Array)(new UnityScript.Lang.Array()));
+                savedReplay = new UnityScript.Lang.Array();
                 this.BroadcastMessage("onFinish", 12);
                 break;
             }
@@ -273,7 +273,7 @@ public class replay : UnityEngine.MonoBehaviour
                     {
                         currentTimeScale = 0;
                     }
-                    UnityEngine.Time.timeScale = ((float)(Boo.Lang.Runtime.RuntimeServices.UnboxSingle(timeScales[currentTimeScale])));
+                    UnityEngine.Time.timeScale = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(timeScales[currentTimeScale]);
                     speedText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(timeScales[currentTimeScale], "x");
                 }
                 else
@@ -297,8 +297,8 @@ public class replay : UnityEngine.MonoBehaviour
                         {
                             // Clearing the static array makes the next Awake record instead of
                             // replay, because it needs more than 10 entries.
-                            savedReplay = ((UnityScript.Lang.Array)(new UnityScript.Lang.Array()));
-                            UnityEngine.Time.timeScale = ((float)(1));
+                            savedReplay = new UnityScript.Lang.Array();
+                            UnityEngine.Time.timeScale = 1;
                             this.BroadcastMessage("onFinish", 11);
                         }
                     }
@@ -313,8 +313,7 @@ public class replay : UnityEngine.MonoBehaviour
                 resetReplay();
                 break;
             }
-            System.Collections.Hashtable replayObject = null;
-            replayObject = ((System.Collections.Hashtable)(Boo.Lang.Runtime.RuntimeServices.Coerce(savedReplay[replayIndex], typeof(System.Collections.Hashtable))));
+            System.Collections.Hashtable replayObject = ((System.Collections.Hashtable)(Boo.Lang.Runtime.RuntimeServices.Coerce(savedReplay[replayIndex], typeof(System.Collections.Hashtable))));
             float nextTime = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(replayObject[_TIME]);
             // Recorded times are timeSinceLevelLoad values from the recording. timeOffset shifts
             // them onto the current replay clock.
@@ -379,15 +378,15 @@ public class replay : UnityEngine.MonoBehaviour
                             lastPlayerClip = ((string)(Boo.Lang.Runtime.RuntimeServices.Coerce(replayObject[PLAYER_ANIMATION_CLIP], typeof(string))));
                             if ((lastPlayerClip != null))
                             {
-                                ((UnityEngine.Component)(player)).GetComponent<UnityEngine.Animation>()[lastPlayerClip].speed = ((float)(0));
-                                ((UnityEngine.Component)(player)).GetComponent<UnityEngine.Animation>().Play(lastPlayerClip);
+                                player.GetComponent<UnityEngine.Animation>()[lastPlayerClip].speed = 0;
+                                player.GetComponent<UnityEngine.Animation>().Play(lastPlayerClip);
                             }
                         }
                         // When the recorded clip is null, the last non-null clip keeps its
                         // previous pose.
                         if ((lastPlayerClip != null))
                         {
-                            ((UnityEngine.Component)(player)).GetComponent<UnityEngine.Animation>()[lastPlayerClip].normalizedTime = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(replayObject[PLAYER_ANIMATION_TIME]);
+                            player.GetComponent<UnityEngine.Animation>()[lastPlayerClip].normalizedTime = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(replayObject[PLAYER_ANIMATION_TIME]);
                         }
                         goalKeeper.position = ((UnityEngine.Vector3)(replayObject[GK_POSITION]));
                         goalKeeper.rotation = ((UnityEngine.Quaternion)(replayObject[GK_ROTATION]));
@@ -396,13 +395,13 @@ public class replay : UnityEngine.MonoBehaviour
                             lastGoalKeeperClip = ((string)(Boo.Lang.Runtime.RuntimeServices.Coerce(replayObject[GK_ANIMATION_CLIP], typeof(string))));
                             if ((lastGoalKeeperClip != null))
                             {
-                                ((UnityEngine.Component)(goalKeeper)).GetComponent<UnityEngine.Animation>()[lastGoalKeeperClip].speed = ((float)(0));
-                                ((UnityEngine.Component)(goalKeeper)).GetComponent<UnityEngine.Animation>().Play(lastGoalKeeperClip);
+                                goalKeeper.GetComponent<UnityEngine.Animation>()[lastGoalKeeperClip].speed = 0;
+                                goalKeeper.GetComponent<UnityEngine.Animation>().Play(lastGoalKeeperClip);
                             }
                         }
                         if ((lastGoalKeeperClip != null))
                         {
-                            ((UnityEngine.Component)(goalKeeper)).GetComponent<UnityEngine.Animation>()[lastGoalKeeperClip].normalizedTime = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(replayObject[GK_ANIMATION_TIME]);
+                            goalKeeper.GetComponent<UnityEngine.Animation>()[lastGoalKeeperClip].normalizedTime = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(replayObject[GK_ANIMATION_TIME]);
                         }
                         // Entries in savedPrefabs come from the same list order as prefabs. The
                         // loop relies on savedPrefabs having at least as many entries as prefabs.
@@ -486,7 +485,7 @@ public class replay : UnityEngine.MonoBehaviour
         string name = null;
         // Starting below any weight lets a state with weight 0 still be chosen.
         float maxWeight = -1;
-        UnityEngine.Animation anim = ((UnityEngine.Component)(obj)).GetComponent<UnityEngine.Animation>();
+        UnityEngine.Animation anim = obj.GetComponent<UnityEngine.Animation>();
         UnityEngine.AnimationState state;
         foreach (object animItem in anim)
         {
@@ -506,6 +505,6 @@ public class replay : UnityEngine.MonoBehaviour
     public virtual void clearReplay()
     {
         ignoreNext = true;
-        savedReplay = ((UnityScript.Lang.Array)(new UnityScript.Lang.Array()));
+        savedReplay = new UnityScript.Lang.Array();
     }
 }
