@@ -82,7 +82,7 @@ public class goalkeepit : MonoBehaviour
                     transform.position = transform.position - transform.right*Time.deltaTime*6f*factor;
                 // Height follows one hump of a sine, peaking at 0.5 at a quarter of the animation
                 // and clamped to 0 afterwards.
-                transform.position = new Vector3(transform.position.x, Mathf.Max(0f, Mathf.Sin(animationState.normalizedTime*2f*3.1415926535897931f)*0.5f), transform.position.z);
+                transform.position = new Vector3(transform.position.x, Mathf.Max(0f, Mathf.Sin(animationState.normalizedTime*2f*Mathf.PI)*0.5f), transform.position.z);
                 if (!GetComponent<Animation>().IsPlaying("portero_despeje_lateral_izquierdo_alto"))
                 {
                     // Drops y back to exactly 0 on landing.
@@ -97,7 +97,7 @@ public class goalkeepit : MonoBehaviour
                 animationState = GetComponent<Animation>()["portero_despeje_lateral_derecho_alto"];
                 if (!(animationState.normalizedTime >= 0.45f))
                     transform.position = transform.position + transform.right*Time.deltaTime*6f*factor;
-                transform.position = new Vector3(transform.position.x, Mathf.Max(0f, Mathf.Sin(animationState.normalizedTime*2f*3.1415926535897931f)*0.5f), transform.position.z);
+                transform.position = new Vector3(transform.position.x, Mathf.Max(0f, Mathf.Sin(animationState.normalizedTime*2f*Mathf.PI)*0.5f), transform.position.z);
                 if (!GetComponent<Animation>().IsPlaying("portero_despeje_lateral_derecho_alto"))
                 {
                     transform.position = transform.position - transform.up*transform.position.y;
@@ -108,7 +108,7 @@ public class goalkeepit : MonoBehaviour
             else if (state == STATE_JUMP_UP)
             {
                 animationState = GetComponent<Animation>()["saque_banda"];
-                transform.position = new Vector3(transform.position.x, Mathf.Max(0f, Mathf.Sin(animationState.normalizedTime*2f*3.1415926535897931f)*0.5f), transform.position.z);
+                transform.position = new Vector3(transform.position.x, Mathf.Max(0f, Mathf.Sin(animationState.normalizedTime*2f*Mathf.PI)*0.5f), transform.position.z);
                 if (!GetComponent<Animation>().IsPlaying("saque_banda"))
                 {
                     transform.position = transform.position - transform.up*transform.position.y;
