@@ -3,7 +3,7 @@ using UnityEngine;
 using System.Collections;
 using Boo.Lang.Runtime;
 
-[System.SerializableAttribute()]
+[System.Serializable]
 public class replay : UnityEngine.MonoBehaviour
 {
     public UnityEngine.Transform ball;
@@ -14,9 +14,9 @@ public class replay : UnityEngine.MonoBehaviour
     private int replayIndex;
     private string lastPlayerClip;
     private string lastGoalKeeperClip;
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static bool isReplaying;
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static bool ignoreNext;
     //FX
     public UnityEngine.ParticleSystem goal1;
@@ -48,53 +48,53 @@ public class replay : UnityEngine.MonoBehaviour
             closeButton = new UnityEngine.Rect(UnityEngine.Screen.width * 0.6F, UnityEngine.Screen.height * 0.6F, UnityEngine.Screen.width, UnityEngine.Screen.height);
         }
     }
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static string BALL_POSITION = "b.p";
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static string BALL_ROTATION = "b.r";
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static string PLAYER_POSITION = "p.p";
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static string PLAYER_ROTATION = "p.r";
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static string PLAYER_ANIMATION_CLIP = "p.a.c";
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static string PLAYER_ANIMATION_TIME = "p.a.t";
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static string GK_POSITION = "gk.p";
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static string GK_ROTATION = "gk.r";
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static string GK_ANIMATION_CLIP = "gk.a.c";
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static string GK_ANIMATION_TIME = "gk.a.t";
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static string _TIME = "t";
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static string _PREFABS = "pfs";
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static string _SMOKE = "sm";
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static string _PREFAB = "pf";
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static string _SCALE = "sc";
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static string _PARTICLE = "pt";
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static string _PARTICLES = "pts";
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static string _ROTATION = "ro";
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static string _POSITION = "po";
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static string START_SIZE = "si";
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static string MAX_PARTICLES = "m";
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static string START_SPEED = "sp";
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static UnityScript.Lang.Array savedReplay = new UnityScript.Lang.Array();
-    [System.NonSerializedAttribute()]
+    [System.NonSerialized]
     public static bool replayEnabled = true;
     public static void resetReplayStatic()
     {
